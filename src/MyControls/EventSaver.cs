@@ -17,7 +17,7 @@ namespace MyControls
 			string sDT = DateTime.Now.ToString("g",DateTimeFormatInfo.InvariantInfo);
 			sDT = sDT + "  " + oMess.ToString();
 			FileStream _str = new 
-				FileStream(Directory.GetCurrentDirectory() +"\\Journal.log", 
+				FileStream(Directory.GetCurrentDirectory() +"/Journal.log", 
 				FileMode.Append, FileAccess.Write);
 			StreamWriter sw = new StreamWriter(_str);
 
@@ -34,7 +34,7 @@ namespace MyControls
 			string sDT = DateTime.Now.ToString("g",DateTimeFormatInfo.InvariantInfo);
 			sDT = sDT + "  " + oMess.ToString();
 			FileStream _str = new 
-				FileStream(Directory.GetCurrentDirectory() +"\\"+ sFlName, 
+				FileStream(Directory.GetCurrentDirectory() +"/"+ sFlName, 
 				FileMode.Append, FileAccess.Write);
 			StreamWriter sw = new StreamWriter(_str);
 
