@@ -35,10 +35,10 @@ public class BackEndTests
 	{
 		DataReader dr = new DataReader();
 		dr.ReadData("customers");
-		var table = dr.ds.Tables[0];
 		dr.ReadData(null);
 		dr.ReadData("customers;x");
-		Assert.Same(table, dr.ds.Tables[0]);
+		Assert.Null(dr.ds);
+		Assert.Null(dr.XMLDataSet);
 		string log = File.ReadAllText("Journal.log");
 		Assert.Equal(3, log.Split("Invalid table name").Length);
 		Assert.DoesNotContain("SELECT * FROM customers;x", log);

@@ -18,6 +18,8 @@ namespace GetData
 			// files there.
 			string sCurrDir = @"Provider = VFPOLEDB.1;Data Source = " + 
 				Directory.GetCurrentDirectory();
+			ds = null;
+			XMLDataSet = null;
 			try
 			{
 				myConn = new OleDbConnection(sCurrDir);
@@ -41,8 +43,8 @@ namespace GetData
 			}	
 			catch (Exception e)
 			{			
-				// Errors are logged, not rethrown, so ds and XMLDataSet may keep values from an
-				// earlier call.
+				// Errors are logged, not rethrown; XMLDataSet then stays null and ds holds nothing
+				// from an earlier call.
 				es.MyWriter(e);
 			}
 			finally
