@@ -16,29 +16,29 @@ namespace GetData
 		{
 			// The working folder is the data source, so unqualified table names resolve to table
 			// files there.
-			string sCurrDir = @"Provider = VFPOLEDB.1;Data Source = " + 
+			string sConnString = @"Provider = VFPOLEDB.1;Data Source = " + 
 				Directory.GetCurrentDirectory();
 			ds = null;
 			XMLDataSet = null;
 			try
 			{
-				myConn = new OleDbConnection(sCurrDir);
+				myConn = new OleDbConnection(sConnString);
 				myConn.Open();
 				es.MyWriter("Connection --> " + myConn.State);
-				OleDbDataAdapter myCmd = 
+				OleDbDataAdapter myAdapter = 
 					new OleDbDataAdapter();
-				myCmd.TableMappings.Add(sTblName,sTblName);
+				myAdapter.TableMappings.Add(sTblName,sTblName);
 				// The name is concatenated into the SQL text, so only word characters, dots,
 				// backslashes and colons pass; null or empty names throw here.
 				if (sTblName == null || !Regex.IsMatch(sTblName, @"^[\w\.\\:]+$"))
 					throw new ArgumentException("Invalid table name", "sTblName");
-				myCmd.SelectCommand = new 
+				myAdapter.SelectCommand = new 
 					OleDbCommand("SELECT * FROM "+ sTblName,myConn);
-				myCmd.SelectCommand.CommandType = System.Data.CommandType.Text;
-				es.MyWriter(myCmd.SelectCommand.CommandText);
-				myCmd.SelectCommand.ExecuteNonQuery();
+				myAdapter.SelectCommand.CommandType = System.Data.CommandType.Text;
+				es.MyWriter(myAdapter.SelectCommand.CommandText);
+				myAdapter.SelectCommand.ExecuteNonQuery();
 				ds = new DataSet(sTblName);
-				myCmd.Fill(ds);
+				myAdapter.Fill(ds);
 				XMLDataSet = ds.GetXml();
 			}	
 			catch (Exception e)
